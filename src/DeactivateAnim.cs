@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DeactivateAnim : MonoBehaviour
+{
+    public void TurnOffAnim()
+    {
+        gameObject.SetActive(false);
+    }
+}

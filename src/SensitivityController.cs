@@ -1,0 +1,22 @@
+/*
+ * Sensitivity slider label. It shows the slider value on Awake, and UpdateSlider copies the value
+ * into User.sensSlider before refreshing the label.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+using UserControls;
+public class SensitivityController : MonoBehaviour
+{
+    [SerializeField] public Slider sensitivitySlider;
+    [SerializeField] public Text sensitivitySliderText;
+    void Awake()
+    {
+
+        sensitivitySliderText.text = "Sensitivity: " + sensitivitySlider.value;
+    }
+    public void UpdateSlider()
+    {   
+        UserControls.User.sensSlider.value = sensitivitySlider.value;
+        sensitivitySliderText.text = "Sensitivity: " + sensitivitySlider.value;
+    }
+}

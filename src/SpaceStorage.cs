@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpaceStorage : MonoBehaviour
+{
+
+    public Sprite[] planetSprites;
+    public Sprite[] nebulaSprites;
+
+}
