@@ -5,7 +5,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using UserControls;
 public class MuteController : MonoBehaviour
 {
     public Sprite mutedSprite;

@@ -4,7 +4,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using UserControls;
 public class SensitivityController : MonoBehaviour
 {
     [SerializeField] public Slider sensitivitySlider;

@@ -7,7 +7,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using UserControls;
 
 public class WindowController : MonoBehaviour
 {

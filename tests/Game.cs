@@ -1,0 +1,42 @@
+/*
+ * Test helper: a new start of the player for each test, with its own saved values, and short
+ * ways to play it as a player does.
+ */
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Game
+{
+    static readonly string Prefs = Path.Combine(Path.GetTempPath(), "player-tests-" + System.Environment.ProcessId + ".txt");
+
+    /// <summary>Starts the player; played: a save from an earlier run that finished the tutorial.</summary>
+    public static void Start(bool played = false)
+    {
+        File.WriteAllText(Prefs, played ? "HasPlayed\tint\t1\n" : "");
+        Phone.Start(Prefs);
+        Random.InitState(7);
+    }
+
+    public static List<string> Do(params string[] commands)
+    {
+        List<string> output = new List<string>();
+        foreach (string command in commands) output.AddRange(Phone.Do(command));
+        return output;
+    }
+
+    /// <summary>A second run: the title, the start tap and the intro, until GAME_PLAY.</summary>
+    public static void Play()
+    {
+        Start(played: true);
+        Do("wait 4", "tap StartButton", "wait 3.5");
+        Assert.Equal(StateManager.GameState.GAME_PLAY, StateManager.instance.CurrentState);
+    }
+
+    public static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+    public static bool Logged(string line) { return Engine.Log.Contains(line); }
+    public static bool Errors() { return Engine.Log.Exists(l => l.StartsWith("Error: ")); }
+}
