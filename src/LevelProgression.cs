@@ -418,15 +418,15 @@ public class LevelProgression : MonoBehaviour {
     private void UpdateMusic() {
 
         //Music switcher for space and city
-        if (BackgroundController.instance.backgroundHolder.transform.GetChild(BackgroundController.instance.backgroundHolder.transform.childCount - 2).name == "City1") {
+        if (BackgroundController.instance.backgroundHolder.transform.GetChild(BackgroundController.instance.backgroundHolder.transform.childCount - BackgroundController.instance.counter - 2).name == "City1") {
 
-            // The layer second from the end of backgroundHolder decides the track: a child named
-            // City1 switches to city music and one named Space to space music. Any other name
-            // leaves the current music playing.
+            // The layer that LevelUp is about to show decides the track: a child named City1
+            // switches to city music and one named Space to space music. Any other name leaves
+            // the current music playing.
             backgroundMusic.PlayCity();
             backgroundMusic.backgroundAudio.Play();
 
-        } else if (BackgroundController.instance.backgroundHolder.transform.GetChild(BackgroundController.instance.backgroundHolder.transform.childCount - 2).name == "Space") {
+        } else if (BackgroundController.instance.backgroundHolder.transform.GetChild(BackgroundController.instance.backgroundHolder.transform.childCount - BackgroundController.instance.counter - 2).name == "Space") {
 
             backgroundMusic.backgroundAudio.Play();
             backgroundMusic.PlaySpace();

@@ -1,6 +1,6 @@
 /*
  * Sensitivity slider label. It shows the slider value on Awake, and UpdateSlider copies the value
- * into User.sensSlider before refreshing the label.
+ * into UserControls.instance.sensSlider before refreshing the label.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,7 +15,7 @@ public class SensitivityController : MonoBehaviour
     }
     public void UpdateSlider()
     {   
-        UserControls.User.sensSlider.value = sensitivitySlider.value;
+        UserControls.instance.sensSlider.value = sensitivitySlider.value;
         sensitivitySliderText.text = "Sensitivity: " + sensitivitySlider.value;
     }
 }

@@ -36,6 +36,24 @@ static class Game
         Assert.Equal(StateManager.GameState.GAME_PLAY, StateManager.instance.CurrentState);
     }
 
+    /// <summary>All eight shields on: the wave is won; waits until play goes on at the next wave.</summary>
+    public static void WinWave()
+    {
+        foreach (GameObject shield in ShieldOrientation.instance.ShieldList) ShieldController.instance.TurnOnShield(shield);
+        Do("wait 3.7");
+    }
+
+    /// <summary>A swipe from one screen point to another; returns how far FullShield turned, in degrees.</summary>
+    public static float Swipe(float x1, float y1, float x2, float y2)
+    {
+        Transform ring = GameObject.Find("FullShield").transform;
+        float before = Mathf.Atan2(ring.up.y, ring.up.x) * Mathf.Rad2Deg;
+        Do($"touch {x1} {y1}", "wait 0.05", $"touch {x2} {y2}", "wait 0.05", "release", "wait 0.05");
+        return ((Mathf.Atan2(ring.up.y, ring.up.x) * Mathf.Rad2Deg - before) % 360 + 540) % 360 - 180;
+    }
+
+    public static string Music() { return Get<AudioSource>("Music").clip.name; }
+
     public static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
     public static bool Logged(string line) { return Engine.Log.Contains(line); }
     public static bool Errors() { return Engine.Log.Exists(l => l.StartsWith("Error: ")); }
