@@ -28,11 +28,11 @@ static class Game
         return output;
     }
 
-    /// <summary>A second run: the title, the start tap and the intro, until GAME_PLAY.</summary>
+    /// <summary>A second run: the title, the start tap, the intro and its bass drop, until spawning starts.</summary>
     public static void Play()
     {
         Start(played: true);
-        Do("wait 4", "tap StartButton", "wait 3.5");
+        Do("wait 4", "tap StartButton", "wait 4.3");
         Assert.Equal(StateManager.GameState.GAME_PLAY, StateManager.instance.CurrentState);
     }
 
@@ -51,6 +51,20 @@ static class Game
         Do($"touch {x1} {y1}", "wait 0.05", $"touch {x2} {y2}", "wait 0.05", "release", "wait 0.05");
         return ((Mathf.Atan2(ring.up.y, ring.up.x) * Mathf.Rad2Deg - before) % 360 + 540) % 360 - 180;
     }
+
+    /// <summary>A projectile of the game's prefab n (0 to 14) coming at the ring from the angle, as the spawner sends one.</summary>
+    public static GameObject Shoot(int prefab, float angle, float radius = 8)
+    {
+        ProjectileManager projectiles = Get<ProjectileManager>("SpawnManager");
+        Vector3 at = new Vector3(radius * Mathf.Sin(angle * Mathf.Deg2Rad), radius * Mathf.Cos(angle * Mathf.Deg2Rad), 0);
+        GameObject shot = Object.Instantiate(projectiles.projectilePrefabs[prefab], at, Quaternion.identity);
+        (shot.tag == "ProjectileGood" ? projectiles.goodProjectileNum : shot.tag == "ProjectileBad" ? projectiles.badProjectileNum : projectiles.powerupProjectileNum).Add(shot);
+        return shot;
+    }
+
+    /// <summary>The eight shields in ring order (0 at the top, then clockwise by 45 degrees).</summary>
+    public static List<GameObject> Shields() { return ShieldOrientation.instance.ShieldList; }
+    public static bool On(int shield) { return ShieldController.instance.CheckOn(Shields()[shield]); }
 
     public static string Music() { return Get<AudioSource>("Music").clip.name; }
 
