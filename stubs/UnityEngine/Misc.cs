@@ -161,10 +161,10 @@ namespace UnityEngine
         public static bool pause { get; set; }
     }
 
-    /// <summary>Emits from Play until its duration has passed on scaled time, or until Pause.</summary>
+    /// <summary>Emits from Play until its duration (one second) has passed on scaled time, or until Pause.</summary>
     public class ParticleSystem : Component
     {
-        public float duration = 1f;
+        const float duration = 1f;
         float playedAt = float.NegativeInfinity;
 
         public bool isEmitting { get { return Time.time - playedAt < duration; } }

@@ -14,9 +14,8 @@ namespace UnityEngine
         internal string objectName;
         internal bool destroyed;
 
-        public string name { get { return GetName(); } set { SetName(value); } }
+        public string name { get { return GetName(); } }
         internal virtual string GetName() { return objectName; }
-        internal virtual void SetName(string value) { objectName = value; }
 
         // As in Unity, a destroyed object compares equal to null.
         public static bool operator ==(Object a, Object b)
@@ -31,10 +30,6 @@ namespace UnityEngine
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)(Object)Engine.Clone((GameObject)(Object)original, null, null, null);
-        }
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return (T)(Object)Engine.Clone((GameObject)(Object)original, parent, null, null);
@@ -202,7 +197,6 @@ namespace UnityEngine
         public Transform transform { get { return owner.transform; } }
         public string tag { get { return owner.tag; } }
         internal override string GetName() { return owner.name; }
-        internal override void SetName(string value) { owner.name = value; }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
@@ -228,11 +222,6 @@ namespace UnityEngine
     {
         internal bool awoken;
         internal bool started;
-
-        internal override void EnabledChanged()
-        {
-            if (isEnabled && awoken && gameObject.activeInHierarchy) Engine.CallIfDefined(this, "OnEnable");
-        }
 
         // By name, private methods included; due on scaled time, and it fires while inactive too.
         public void Invoke(string methodName, float time)

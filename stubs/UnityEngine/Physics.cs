@@ -10,11 +10,10 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         internal static readonly List<Collider2D> all = new List<Collider2D>();
-        public Vector2 offset;
 
         public Collider2D() { all.Add(this); }
 
-        internal Vector2 Center { get { return transform.TransformPoint(offset); } }
+        internal Vector2 Center { get { return transform.position; } }
     }
 
     public class CircleCollider2D : Collider2D
