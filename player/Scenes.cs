@@ -534,6 +534,7 @@ public static class Scenes
 
             GameObject content = Ui("Shop", null, typeof(ShopController));
             ShopController shopController = content.GetComponent<ShopController>();
+            content.GetComponent<RectTransform>().anchorMax = new Vector2(1, 1);
             shopController.headerPrefab = Done(header);
             shopController.upgradePrefab = Done(row);
             shopController.headerSize = 0.1f;
