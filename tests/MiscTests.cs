@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class MiscTests
+{
+    [Fact]
+    public void Job02_PlayButtonLoadsMainSceneAloneAndTheBarFollowsTheLoad()
+    {
+        Game.Start();
+        Game.Do("wait 1");
+        Image fill = Game.Get<Image>("LoadingBarFill");
+        fill.fillAmount = 0.5f; // a bar left half full: the next frame shows the load's progress
+        Game.Do("tap PlayButton", "wait 0.02");
+        Assert.Equal(0f, fill.fillAmount);
+        Assert.Equal(new[] { "MainScene" }, Engine.LoadedSceneNames());
+        Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
+        Assert.False(Game.Errors());
+    }
+
+    [Fact]
+    public void Job21_ChangePositionGivesPlanetsAndNebulasSpritesAndNewX()
+    {
+        Game.Play();
+        Transform space = BackgroundController.instance.backgroundHolder.transform.GetChild(1);
+        SpaceController controller = space.GetComponent<SpaceController>();
+        foreach (Image image in controller.planets.Concat(controller.nebulas)) image.transform.position = new Vector3(99, 3, 0);
+        controller.ChangePosition();
+        SpaceStorage storage = space.GetComponent<SpaceStorage>();
+        foreach (Image planet in controller.planets) Assert.Contains(planet.sprite, storage.planetSprites);
+        foreach (Image nebula in controller.nebulas) Assert.Contains(nebula.sprite, storage.nebulaSprites);
+        foreach (Image image in controller.planets.Concat(controller.nebulas))
+        {
+            Assert.True(image.transform.position.x >= -25 && image.transform.position.x < 25);
+            Assert.Equal(3f, image.transform.position.y);
+        }
+        Assert.False(Game.Errors());
+    }
+
+    [Fact]
+    public void Job22_SetUpBackupBGsLoadsTheFifteenLayersByName()
+    {
+        Game.Play();
+        BackgroundController.instance.SetUpBackupBGs();
+        Assert.Equal(new[] { "SuburbsHouse", "SuburbsNeighboorhood1", "SuburbsNeighboorhood2", "SuburbsNeighboorhood3",
+            "SuburbsNeighboorhood4", "SuburbsNeighboorhood5", "Bridge", "Shore", "City1", "City2", "City3", "City4",
+            "City5", "Space", "SpaceRepeat" }, BackgroundController.instance.storedBackGrounds.Select(bg => bg.name));
+        Assert.False(Game.Errors());
+    }
+
+    [Fact]
+    public void Job23_MobileAdsClientInitializesWithTheCurrentActivity()
+    {
+        Game.Play();
+        GoogleMobileAds.Android.MobileAdsClient.Instance.Initialize("ca-app-pub-1~2");
+        Assert.True(Game.Logged("Java: com.google.android.gms.ads.MobileAds.initialize(com.unity3d.player.UnityPlayer.currentActivity, ca-app-pub-1~2)"));
+        Assert.False(Game.Errors());
+    }
+
+    [Fact]
+    public void Job24_GlobalControlOutlivesAReloadAndTheSecondCopyGoes()
+    {
+        Game.Play();
+        GlobalControl kept = GlobalControl.Instance;
+        UserControls before = UserControls.instance;
+        kept.CurrentSensitivity = 7;
+        Game.Do("tap PancakeButton", "tap PauseHome", "wait 0.5");
+        Assert.NotSame(before, UserControls.instance);
+        Assert.Same(kept, GlobalControl.Instance);
+        Assert.Single(Engine.AllObjects(), go => go.GetComponent<GlobalControl>() != null);
+        Assert.Equal(7f, UserControls.instance.rotationSensitivity);
+        Assert.False(Game.Errors());
+    }
+
+    [Fact]
+    public void Job25_ShopOptionKindsLayOutTheirRows()
+    {
+        Game.Start(played: true);
+        MakeShopHeader.Create();
+        MakeShopUpgrade.Create();
+        MakeShopConsumable.Create();
+        Game.Do("wait 4", "tap PancakeButton", "tap ShopButton", "wait 0.5");
+        List<string> rows = Engine.AllObjects().Select(go => go.name).Where(n => n.EndsWith("Row(Clone)")).ToList();
+        Assert.Equal(new[] { "HeaderRow(Clone)", "UpgradeRow(Clone)", "UpgradeRow(Clone)", "UpgradeRow(Clone)" }, rows);
+        Assert.False(Game.Errors());
+    }
+}
