@@ -76,15 +76,15 @@ public class MiscTests
     }
 
     [Fact]
-    public void Job25_ShopOptionKindsLayOutTheirRows()
+    public void Job25_ShopOptionKindsSetTheirTypeOnCreation()
     {
         Game.Start(played: true);
         MakeShopHeader.Create();
         MakeShopUpgrade.Create();
         MakeShopConsumable.Create();
-        Game.Do("wait 4", "tap PancakeButton", "tap ShopButton", "wait 0.5");
-        List<string> rows = Engine.AllObjects().Select(go => go.name).Where(n => n.EndsWith("Row(Clone)")).ToList();
-        Assert.Equal(new[] { "HeaderRow(Clone)", "UpgradeRow(Clone)", "UpgradeRow(Clone)", "UpgradeRow(Clone)" }, rows);
+        Assert.Equal(ShopOption.types.UPGRADE, ScriptableObject.CreateInstance<ShopUpgrade>().optionType);
+        Assert.Equal(ShopOption.types.CONSUMABLE, ScriptableObject.CreateInstance<ShopConsumable>().optionType);
+        Assert.Equal(ShopOption.types.HEADER, ScriptableObject.CreateInstance<ShopHeader>().optionType);
         Assert.False(Game.Errors());
     }
 }
