@@ -9,7 +9,6 @@ using System.Reflection;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     public abstract class UnityEventBase
     {
@@ -24,12 +23,11 @@ namespace UnityEngine.Events
             return copy;
         }
 
-        // A call with no parameter takes none of the event's arguments.
-        internal void InvokeAll(object[] args)
+        internal void InvokeAll()
         {
             foreach (Delegate call in calls.ToArray())
             {
-                try { call.DynamicInvoke(call.Method.GetParameters().Length == 0 ? null : args); }
+                try { call.DynamicInvoke(); }
                 catch (TargetInvocationException e) { Engine.LogException(e.InnerException); }
             }
         }
@@ -38,14 +36,13 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void Invoke() { InvokeAll(null); }
+        public void Invoke() { InvokeAll(); }
     }
 
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
         /// <summary>A call that takes no argument, as the editor can wire one.</summary>
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void Invoke(T0 arg0) { InvokeAll(new object[] { arg0 }); }
+        public void Invoke(T0 arg0) { InvokeAll(); }
     }
 }

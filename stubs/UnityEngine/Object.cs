@@ -89,7 +89,7 @@ namespace UnityEngine
             if (scene != null) scene.roots.Add(this);
         }
 
-        internal bool ActiveFlag { get { return active; } set { active = value; } }
+        internal bool ActiveFlag { set { active = value; } }
 
         internal Component Attach(Type type)
         {
