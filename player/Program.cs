@@ -10,7 +10,7 @@ public static class Program
 {
     public static void Main()
     {
-        Phone.Start(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "player", "PlayerPrefs.txt"));
+        Phone.Start(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "player", "PlayerPrefs.txt"));
         foreach (string line in Phone.Collapse(Engine.Log)) Console.WriteLine(line);
         Engine.Log.Clear();
         string command;
