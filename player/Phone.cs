@@ -76,7 +76,7 @@ public static class Phone
     }
 
     /// <summary>The screen as text: what each active object draws, in hierarchy order.</summary>
-    public static List<string> Show()
+    static List<string> Show()
     {
         List<string> lines = new List<string> { "Scenes: " + string.Join(", ", Engine.LoadedSceneNames()) + " (active: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + ")" };
         foreach (GameObject go in Engine.AllObjects())
