@@ -48,6 +48,20 @@ public class WaveTests
         Assert.False(Game.Errors());
     }
 
+    // Past the stages, the counter no longer names a layer: play must go on after a retreat.
+    [Fact]
+    public void WinningTwoWavesAfterARetreatGoesOn()
+    {
+        Game.Play();
+        for (int wave = 1; wave <= 12; wave++) Game.WinWave();
+        Game.Do("tap CloseButton", "tap WatchAdButton", "wait 4.3");
+        Game.WinWave();
+        Game.WinWave();
+        Assert.Equal(2, LevelProgression.instance.CurrentLevel);
+        Assert.Equal(StateManager.GameState.GAME_PLAY, StateManager.instance.CurrentState);
+        Assert.False(Game.Errors());
+    }
+
     // The comment's example: level 7, multiplier 2 and 3 coins add 17.
     [Fact]
     public void Job12_GameOverGivesCreditsAndResets()
