@@ -11,13 +11,14 @@ using UnityEngine.UI;
 
 public static class Phone
 {
-    /// <summary>A new start: the scenes registered, saved values from prefsFile, and Loading loaded.</summary>
+    /// <summary>A new start: the scenes registered, saved values from prefsFile, Loading loaded and its first frame drawn.</summary>
     public static void Start(string prefsFile)
     {
         PlayerPrefs.FilePath = prefsFile;
         Scenes.Register();
         Engine.Reset();
         Engine.LoadFirstScene("Loading");
+        Engine.Frame();
     }
 
     public static List<string> Do(string line)
@@ -75,7 +76,7 @@ public static class Phone
         throw new InvalidOperationException("no active " + typeof(T).Name + " named " + name);
     }
 
-    /// <summary>The screen as text: what each active object draws, in hierarchy order.</summary>
+    /// <summary>The screen as text: what each active object draws, in hierarchy order, and where a sprite is.</summary>
     static List<string> Show()
     {
         List<string> lines = new List<string> { "Scenes: " + string.Join(", ", Engine.LoadedSceneNames()) + " (active: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + ")" };
@@ -88,12 +89,22 @@ public static class Phone
                 if (c is Text text && text.enabled) lines.Add(at + "\"" + text.text + "\"");
                 else if (c is Image image && image.enabled && image.sprite != null)
                     lines.Add(at + "[" + image.sprite.name + "]" + (image.fillAmount < 1 ? " fill " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : ""));
-                else if (c is SpriteRenderer sprite && sprite.enabled && sprite.sprite != null) lines.Add(at + "[" + sprite.sprite.name + "]");
+                else if (c is SpriteRenderer sprite && sprite.enabled && sprite.sprite != null) lines.Add(go.name + OnScreen(go.transform.position) + ": [" + sprite.sprite.name + "]");
                 else if (c is AudioSource audio && audio.isPlaying && audio.clip != null)
                     lines.Add(at + "plays " + audio.clip.name + (AudioListener.pause ? " (paused)" : ""));
             }
         }
         return lines;
+    }
+
+    // " at X,Y": the screen pixel of a world point, as touch takes it (the main camera's inverse).
+    static string OnScreen(Vector3 position)
+    {
+        Camera camera = Camera.main;
+        if (camera == null) return "";
+        float pixelsPerUnit = Screen.height / (2f * camera.orthographicSize);
+        Vector3 centre = camera.transform.position;
+        return " at " + (int)Math.Round(Screen.width / 2f + (position.x - centre.x) * pixelsPerUnit) + "," + (int)Math.Round(Screen.height / 2f + (position.y - centre.y) * pixelsPerUnit);
     }
 
     /// <summary>Each distinct line once, in first-seen order, with (xN) when it came N times.</summary>

@@ -11,7 +11,6 @@ public class MiscTests
     public void Job02_PlayButtonLoadsMainSceneAloneAndTheBarFollowsTheLoad()
     {
         Game.Start();
-        Game.Do("wait 1");
         Image fill = Game.Get<Image>("LoadingBarFill");
         fill.fillAmount = 0.5f; // a bar left half full: the next frame shows the load's progress
         Game.Do("tap PlayButton", "wait 0.02");

@@ -8,10 +8,8 @@ public class StartTests
     public void Job1_LoadingGivesWayToMainSceneInTheTutorial()
     {
         Game.Start();
-        Assert.Contains("Scenes: Loading (active: Loading)", Game.Do("show"));
-        Game.Do("wait 1");
-        Assert.Equal(new[] { "Loading", "MainScene" }, Engine.LoadedSceneNames());
-        Game.Do("wait 3");
+        Assert.Contains("Scenes: Loading, MainScene (active: Loading)", Game.Do("show"));
+        Game.Do("wait 4");
         Assert.Equal("MainScene", SceneManager.GetActiveScene().name);
         Assert.Equal(new[] { "MainScene" }, Engine.LoadedSceneNames());
         Assert.Equal(StateManager.GameState.TUTORIAL, StateManager.instance.CurrentState);
