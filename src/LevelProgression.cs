@@ -94,8 +94,8 @@ public class LevelProgression : MonoBehaviour {
         UpdateProjManager();
         
         // Until the space stage is reached, picks the music for and switches on the background
-        // layer at childCount - counter - 2. With 6 children and counter 2 that is child index 2. UpdateBackgroundHolder
-        // later hides a higher layer and advances counter.
+        // layer at childCount - counter - 2. With 6 children and counter 2 that is child index 2.
+        // UpdateBackgroundHolder later hides a higher layer and advances counter.
         if(!BackgroundController.instance.spaceActive) {
             UpdateMusic();
             BackgroundController.instance.backgroundHolder.gameObject.transform.GetChild(BackgroundController.instance.backgroundHolder.transform.childCount - BackgroundController.instance.counter - 2).gameObject.SetActive(true);
