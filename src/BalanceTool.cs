@@ -34,7 +34,7 @@ public class BalanceTool : MonoBehaviour
 
     public void RestartClick()
     {
-        if (ValidateMovement() && ValidatePattern())
+        if (ValidateMovement() && ValidatePattern() && float.TryParse(speed.text, out _) && float.TryParse(frequency.text, out _))
         {
             status.text = "Valid Input!";
             UpdateAll();

@@ -35,7 +35,7 @@ public class Collision : MonoBehaviour
         innerShieldIndicator = GameObject.Find("JuiceManager").GetComponent<ActivateAnim>();
         projectileAnimations = GameObject.Find("ProjectileAnimManager").GetComponent<ProjectileAnimations>();
 
-        if (comboManager.hasShield == true)
+        if (comboManager.hasShield == true && lifeCounter.Lives < 1)
         {
             lifeCounter.Lives = 1;
         }
@@ -102,7 +102,8 @@ public class Collision : MonoBehaviour
             audioSource.PlayOneShot(audioStorage.goodOnCenter);
             projectileManager.PowerupProjectileNum.Remove(gameObject);
             gameObject.SetActive(false);
-            Destroy(gameObject, 3f);
+            // Destroyed after TurnOffFreeze and speedUp have run
+            Destroy(gameObject, 4f);
         }
 
         //****CLEAR SCREEN OF BAD PROJECTILES POWERUP
@@ -110,9 +111,9 @@ public class Collision : MonoBehaviour
         {
             Debug.Log("Top of ScreenClear");
             projectileAnimations.ScreenClearActive.SetActive(true);
-            StartCoroutine(TurnOffScreenClear());
+            // Runs on the effect's manager: this projectile is destroyed below
+            projectileAnimations.StartCoroutine(TurnOffScreenClear());
             Debug.Log("WAITING");
-            projectileAnimations.ScreenClearActive.SetActive(false);
 
             foreach (GameObject badProjectile in projectileManager.badProjectileNum)
             {
@@ -275,6 +276,7 @@ public class Collision : MonoBehaviour
     {
         Debug.Log("This functions been called");
         yield return new WaitForSeconds(0.5f);
+        projectileAnimations.ScreenClearActive.SetActive(false);
     }
 
 

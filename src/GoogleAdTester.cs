@@ -114,4 +114,12 @@ public class GoogleAdTester : MonoBehaviour {
     {
         stateManager.GainLifeFromAd();
     }
+
+    // The rewarded video is shared across scenes: this scene's handlers go with it
+    private void OnDestroy()
+    {
+        RewardBasedVideoAd.Instance.OnAdFailedToLoad -= FailedLoad;
+        RewardBasedVideoAd.Instance.OnAdClosed -= LoadNewRewardedVideo;
+        RewardBasedVideoAd.Instance.OnAdRewarded -= RewardUser;
+    }
 }

@@ -26,7 +26,7 @@ public class HeaderController : ShopObjectController
     }
     private void Update()
     {
-        if(baseObject.optionName == "Notes")
+        if(headerText != null && baseObject != null && baseObject.optionName == "Notes")
         {
             UpdateNotes();
         }

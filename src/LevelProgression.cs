@@ -215,7 +215,7 @@ public class LevelProgression : MonoBehaviour {
             default:
                 // A new preset is drawn on every level-up past 19, so consecutive levels may
                 // repeat a mix or change it.
-                switch (Random.Range(0, 5)) {
+                switch (Random.Range(0, 7)) {
                     case 0:
                         HighSpeicalsMix();
                         break;

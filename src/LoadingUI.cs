@@ -81,8 +81,9 @@ public class LoadingUI : MonoBehaviour
             backgroundSlide = Mathf.Lerp(backgroundSlide, 1, uiSpeed * Time.deltaTime);
             if (backgroundSlide > .99)
             {
-                // Unload scene
+                // Unload scene once; this object goes with it
                 SceneManager.UnloadSceneAsync(meScene);
+                enabled = false;
             }
         }
 

@@ -482,7 +482,19 @@ public class ProjectileManager : MonoBehaviour
                     }
                 case ProjectileMovement.MoveType.JUMP:
                     {
+                        return goodProjectile;
+                    }
+                case ProjectileMovement.MoveType.EXTRALIFE:
+                    {
                         return projectilePrefabs[12];
+                    }
+                case ProjectileMovement.MoveType.SCREENWIPE:
+                    {
+                        return projectilePrefabs[13];
+                    }
+                case ProjectileMovement.MoveType.SLOWDOWN:
+                    {
+                        return projectilePrefabs[14];
                     }
             }
         }
@@ -498,8 +510,8 @@ public class ProjectileManager : MonoBehaviour
 
         float kittySum = arcChance + straightChance;
         float shieldSum = kittySum + shieldChance;
-        float straightSum = kittySum + straightChance;
-        float jumpSum = kittySum + straightChance;
+        float straightSum = kittySum + swirlyboiChance;
+        float jumpSum = kittySum + jumpChance;
         float egyptianSum = kittySum + egyptianChance;
         float slowdownSum = kittySum + slowdownChance;
         float zigzagSum = kittySum + zigZagChance;

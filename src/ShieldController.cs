@@ -49,8 +49,13 @@ public class ShieldController : MonoBehaviour {
 
         shield.GetComponent<Animator>().SetBool("UnDamaged", false);
         shield.GetComponent<Animator>().SetBool("Damaged", true);
-        shield.GetComponentInChildren<ParticleSystem>().Play();
-        shield.GetComponentInChildren<ParticleSystem>().gameObject.transform.parent = null;
+        // The sparks are away from the shield until SparkSystem brings them back
+        ParticleSystem sparks = shield.GetComponentInChildren<ParticleSystem>();
+        if (sparks != null)
+        {
+            sparks.Play();
+            sparks.gameObject.transform.parent = null;
+        }
 
 
     }

@@ -40,8 +40,8 @@ public class StateManager : MonoBehaviour {
     public int grabCoin = 0;
     
     /// <summary>
-    /// GameStart shows an interstitial when deathCount equals this value exactly, then sets the
-    /// count back to 0.
+    /// GameStart shows an interstitial when deathCount has reached this value, then sets the count
+    /// back to 0.
     /// </summary>
     private const int NUM_DEATHS_FOR_AD = 4;
     private int deathCount;
@@ -212,9 +212,9 @@ public class StateManager : MonoBehaviour {
         GlobalControl.Instance.tutorialActive = false;
 
         //interstitial check for ads every 4 deaths
-        if (deathCount == NUM_DEATHS_FOR_AD) {
-            // Reached after four GameOver or Retreat calls. Resetting deathCount stops the ad from
-            // showing again on the next frame.
+        if (deathCount >= NUM_DEATHS_FOR_AD) {
+            // Reached after four or more GameOver or Retreat calls. Resetting deathCount stops the
+            // ad from showing again on the next frame.
             adScript.ShowInterstitial();
             deathCount = 0;            
         }
@@ -365,8 +365,10 @@ public class StateManager : MonoBehaviour {
             tutorial.ShowDeadMessage();
         } else {
         // Losing a life and returning to GAME_PLAY happen in the same frame unless lives fall
-        // below 0.
-        lifeCounter.Lives -= 1;
+        // below 0. The life is lost on the first frame only, before the death timer runs.
+        if (timer == 0) {
+            lifeCounter.Lives -= 1;
+        }
         if (lifeCounter.Lives < 0) {
 
             ClearScreen();
@@ -440,7 +442,7 @@ public class StateManager : MonoBehaviour {
         Time.timeScale = 0;
         //reset the shields and the level player is at
         lifeCounter.Lives = PlayerPrefs.GetInt("shopUpgradeShields");
-        GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Fail, "Level", levelProgression.CurrentLevel);
+        GameAnalyticsSDK.GameAnalytics.NewProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Complete, "Level", levelProgression.CurrentLevel);
 
         levelProgression.CurrentLevel = 0;
         Debug.Log("Coins gained: " + grabCoin);

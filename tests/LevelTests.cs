@@ -13,7 +13,7 @@ public class LevelTests
     }
 
     // Spawns count projectiles at once, as GamePlay's SpawnProjectiles does when their time is due.
-    static List<Vector3> Spawn(float random, float triad, float adjacent, int count)
+    static List<GameObject> Spawn(float random, float triad, float adjacent, int count)
     {
         ProjectileManager manager = Game.Get<ProjectileManager>("SpawnManager");
         manager.ClearProjectiles();
@@ -27,7 +27,7 @@ public class LevelTests
             manager.SpawnProjectiles();
             spawned.Add(manager.goodProjectileNum.Concat(manager.badProjectileNum).Concat(manager.powerupProjectileNum).Except(spawned).Single());
         }
-        return spawned.ConvertAll(p => p.transform.position);
+        return spawned;
     }
 
     [Fact]
@@ -69,6 +69,24 @@ public class LevelTests
         Assert.False(Game.Errors());
     }
 
+    // Each move type is picked by its own chance; a good jump is a kitty, not a powerup.
+    [Fact]
+    public void SwirlyAndJumpArePickedByTheirOwnChances()
+    {
+        Game.Play();
+        ProjectileManager manager = Level(0);
+        manager.StraightChance = 0;
+        manager.SwirlyboiChance = 100;
+        foreach (GameObject p in Spawn(100, 0, 0, 10)) Assert.Equal(ProjectileMovement.MoveType.SWIRLYBOI, p.GetComponent<ProjectileMovement>().MovementType);
+        manager.SwirlyboiChance = 0;
+        manager.JumpChance = 100;
+        List<GameObject> jumps = Spawn(100, 0, 0, 10);
+        foreach (GameObject p in jumps) Assert.Equal(ProjectileMovement.MoveType.JUMP, p.GetComponent<ProjectileMovement>().MovementType);
+        Assert.Contains(jumps, p => p.tag == "ProjectileGood");
+        Assert.DoesNotContain(jumps, p => p.tag != "ProjectileGood" && p.tag != "ProjectileBad");
+        Assert.False(Game.Errors());
+    }
+
     [Fact]
     public void PatternsSpawnOnTheCircleThroughTheScreenCorner()
     {
@@ -76,8 +94,8 @@ public class LevelTests
         // Camera size 10 on a 1080 x 1920 screen: the corner is at (5.625, 10).
         float radius = System.MathF.Sqrt(5.625f * 5.625f + 10 * 10);
         // A pattern ends when its next location is asked for: that fourth one is a random one.
-        List<Vector3> triad = Spawn(0, 100, 0, 4);
-        List<Vector3> adjacent = Spawn(0, 0, 100, 4);
+        List<Vector3> triad = Spawn(0, 100, 0, 4).ConvertAll(p => p.transform.position);
+        List<Vector3> adjacent = Spawn(0, 0, 100, 4).ConvertAll(p => p.transform.position);
         foreach (Vector3 at in triad.Concat(adjacent)) Assert.Equal(radius, at.magnitude, 3);
         Assert.Equal(120f, Vector3.Angle(triad[0], triad[1]), 1);
         Assert.Equal(120f, Vector3.Angle(triad[1], triad[2]), 1);

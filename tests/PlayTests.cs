@@ -129,6 +129,9 @@ public class PlayTests
         Assert.True(Game.Get<ComboManager>("GameStateManager").isComboFull());
         Assert.Equal(2, Game.Get<LifeCounter>("GameStateManager").Lives);
         Assert.True(GameObject.Find("ShieldUp").activeSelf);
+        // The next projectile keeps the lives earned with the shield.
+        Game.Shoot(0, 0, 30);
+        Assert.Equal(2, Game.Get<LifeCounter>("GameStateManager").Lives);
         Assert.False(Game.Errors());
     }
 
@@ -155,6 +158,11 @@ public class PlayTests
         Game.Do("wait 1.5");
         Assert.Equal(0, combo.comboNumber);
         Assert.Null(GameObject.Find("InnerShield"));
+
+        // Three good ones in a row on the top shield: it breaks, is destroyed, and breaks again
+        // while the first sparks still fly.
+        foreach (float radius in new[] { 8f, 8.4f, 8.8f }) Game.Shoot(4, 0, radius);
+        Game.Do("wait 2");
         Assert.False(Game.Errors());
     }
 }

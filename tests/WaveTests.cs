@@ -116,6 +116,31 @@ public class WaveTests
             Game.Do("tap CloseButton", "tap WatchAdButton", "wait 0.1", "tap PancakeButton", "tap PauseRestart", "wait 0.1");
         }
         Assert.True(Game.Logged("Ad: interstitial shown"));
+
+        // Five retreats played on after the ad, then a restart: the count is past four.
+        for (int retreat = 1; retreat <= 5; retreat++)
+        {
+            LevelProgression.instance.CurrentLevel = 11;
+            Game.WinWave();
+            Game.Do("tap CloseButton", "tap WatchAdButton", "wait 0.1");
+        }
+        Game.Do("tap PancakeButton", "tap PauseRestart", "wait 0.1");
+        Assert.Equal(2, Engine.Log.FindAll(l => l == "Ad: interstitial shown").Count);
+        Assert.False(Game.Errors());
+    }
+
+    // After Game Over's Restart reloads the scene, a reward reaches only the new scene's game.
+    [Fact]
+    public void ARewardAfterAReloadGoesToTheNewSceneOnly()
+    {
+        Game.Play();
+        Lose();
+        LifeCounter old = Game.Get<LifeCounter>("GameStateManager");
+        Game.Do("wait 2.5", "tap GameOverRestart", "wait 0.5", "tap StartButton", "wait 4.3");
+        Lose();
+        Game.Do("wait 2.5", "tap WatchAdButton", "wait 0.1");
+        Assert.Equal(1, Game.Get<LifeCounter>("GameStateManager").Lives);
+        Assert.Equal(0, old.Lives);
         Assert.False(Game.Errors());
     }
 
