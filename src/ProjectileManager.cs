@@ -313,7 +313,7 @@ public class ProjectileManager : MonoBehaviour
             Vector3 pos = GetLocation();
             GameObject prefab = GetPrefab();
             // Instantiate projectiles at pre-determined locations.
-            GameObject obj = (GameObject)Instantiate(prefab, pos, Quaternion.identity);
+            GameObject obj = Instantiate(prefab, pos, Quaternion.identity);
             // Changes the projectile's movement based off of the user's progression
             obj.GetComponentInChildren<ProjectileMovement>().MovementType = moveType;
             // Depending on the type of projectile, we keep track of the position let the manager know if the user can touch the projectile or not
@@ -594,15 +594,15 @@ public class ProjectileManager : MonoBehaviour
         
         // Instantiate projectiles at pre-determined locations.
         /* Triad tutorial */
-        GameObject obj = (GameObject)Instantiate(prefab, pos, Quaternion.identity);
+        GameObject obj = Instantiate(prefab, pos, Quaternion.identity);
         // Changes the projectile's movement based off of the user's progression
         obj.GetComponentInChildren<ProjectileMovement>().MovementType = moveType;
         Vector3 pos2 = -1.3f * pos;
-        GameObject obj2 = (GameObject)Instantiate(prefab, pos2, Quaternion.identity);
+        GameObject obj2 = Instantiate(prefab, pos2, Quaternion.identity);
         // Changes the projectile's movement based off of the user's progression
         obj2.GetComponentInChildren<ProjectileMovement>().MovementType = moveType;
         Vector3 pos3 = 1.7f * new Vector3(-pos.y, pos.x, pos.z);
-        GameObject obj3 = (GameObject)Instantiate(prefab, pos3, Quaternion.identity);
+        GameObject obj3 = Instantiate(prefab, pos3, Quaternion.identity);
         // Changes the projectile's movement based off of the user's progression
         obj3.GetComponentInChildren<ProjectileMovement>().MovementType = moveType;
 
@@ -633,7 +633,7 @@ public class ProjectileManager : MonoBehaviour
         speed = TUTORIAL_SPEED;
         GameObject prefab = powerupProjectile;
         Vector3 pos = GetLocation();
-        GameObject obj = (GameObject)Instantiate(prefab, pos, Quaternion.identity);
+        GameObject obj = Instantiate(prefab, pos, Quaternion.identity);
 
         obj.GetComponentInChildren<ProjectileMovement>().MovementType = moveType;
         Debug.Log("sheild spawn position: " + pos);
@@ -647,7 +647,7 @@ public class ProjectileManager : MonoBehaviour
         speed = TUTORIAL_SPEED;
         GameObject prefab = projectilePrefabs[13];
         Vector3 pos = GetLocation();
-        GameObject obj = (GameObject)Instantiate(prefab, pos, Quaternion.identity);
+        GameObject obj = Instantiate(prefab, pos, Quaternion.identity);
         obj.GetComponentInChildren<ProjectileMovement>().MovementType = moveType;
         powerupProjectileNum.Add(obj);
     }
@@ -657,7 +657,7 @@ public class ProjectileManager : MonoBehaviour
         speed = TUTORIAL_SPEED;
         GameObject prefab = projectilePrefabs[14];
         Vector3 pos = GetLocation();
-        GameObject obj = (GameObject)Instantiate(prefab, pos, Quaternion.identity);
+        GameObject obj = Instantiate(prefab, pos, Quaternion.identity);
 
         obj.GetComponentInChildren<ProjectileMovement>().MovementType = moveType;
         Debug.Log("sheild spawn position: " + pos);

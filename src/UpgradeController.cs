@@ -31,7 +31,7 @@ public class UpgradeController : ShopObjectController
         if (baseObject != null && upgrade != null)
         {
             //Find Current Upgrade Value
-            currentModifier = PlayerPrefs.GetFloat(upgrade.playPrefRef.ToString());
+            currentModifier = PlayerPrefs.GetFloat(upgrade.playPrefRef);
 
             //Find Current Upgrade Name 
             for (int i = 0; i < upgrade.upgradeValues.Count; i++)
@@ -52,7 +52,7 @@ public class UpgradeController : ShopObjectController
                 // currentLevel is still its default of 0 here, so the saved value and the
                 // displayed level agree on the base level.
                 currentModifier = upgrade.upgradeValues[0];
-                PlayerPrefs.SetFloat(upgrade.playPrefRef.ToString(), currentModifier);
+                PlayerPrefs.SetFloat(upgrade.playPrefRef, currentModifier);
             }
 
             if (headerText != null && baseObject.optionName != null)
@@ -93,7 +93,7 @@ public class UpgradeController : ShopObjectController
                 currentLevel = upgrade.upgradeValues.Count - 1;
             }
             currentModifier = upgrade.upgradeValues[currentLevel];
-            PlayerPrefs.SetFloat(upgrade.playPrefRef.ToString(), currentModifier);
+            PlayerPrefs.SetFloat(upgrade.playPrefRef, currentModifier);
             //Update UI
             UpdateUI();
         }

@@ -39,7 +39,7 @@ public class WindowController : MonoBehaviour
         if(windowContent != null)
         {
             scrollRect.content = Instantiate(windowContent, windowContentArea.transform).GetComponent<RectTransform>();
-            windowHeaderName = windowContent.name.ToString();
+            windowHeaderName = windowContent.name;
         }
     }
     void Update()
@@ -89,7 +89,7 @@ public class WindowController : MonoBehaviour
 
     public void Open()
     {
-        windowHeaderName = windowContent.name.ToString(); 
+        windowHeaderName = windowContent.name; 
         if(windowHeaderName == "Game Over")
             {
                 windowCloseIcon.sprite = restartIcon;
@@ -98,7 +98,7 @@ public class WindowController : MonoBehaviour
             {
                 windowNoteDisplay.SetActive(false);
             }
-        windowHeaderText.text = windowHeaderName.ToString();
+        windowHeaderText.text = windowHeaderName;
         // Resetting to 0 and applying one step right away makes the window appear near 0.75 scale,
         // not at the size it had when last closed.
         windowScaleTransition = 0;
