@@ -440,8 +440,7 @@ public class MenuUI : MonoBehaviour
         BackgroundController.instance.isRestarting = true;
 
         BackgroundController.instance.ResetBackgrounds();
-        GameObject backController = GameObject.Find("UIManager");
-        boolHolder = backController.GetComponent<BackgroundController>(); // script linked to true bool 
+        boolHolder = GameObject.Find("UIManager").GetComponent<BackgroundController>(); // script linked to true bool 
         boolHolder.spaceActive = false; //so if we are in space at start we won't get an error 
         boolHolder.ResetNums(); // reset the speeds so there's no issue
         Debug.Log("space active: " + boolHolder.spaceActive); // shld now becaome false

@@ -400,9 +400,7 @@ public class ProjectileManager : MonoBehaviour
     // Retrives a location from the SpawnTool to spawn projectiles
     private Vector3 GetLocation()
     {
-        Vector3 pos = spawnTool.GetPatternLocation();
-
-        return pos;
+        return spawnTool.GetPatternLocation();
     }
 
     // Gets projectile prefab for the current game level. Difficulty is adjusted by moving to better prefabs.

@@ -8,7 +8,7 @@ public class MakeShopConsumable
 {
     public static void Create()
     {
-        var shopConsumable = ScriptableObject.CreateInstance<ShopConsumable>();
+        ScriptableObject.CreateInstance<ShopConsumable>();
     }
 }
 
@@ -16,7 +16,7 @@ public class MakeShopHeader
 {
     public static void Create()
     {
-        var shopHeader = ScriptableObject.CreateInstance<ShopHeader>();
+        ScriptableObject.CreateInstance<ShopHeader>();
     }
 }
 
@@ -24,6 +24,6 @@ public class MakeShopUpgrade
 {
     public static void Create()
     {
-        var shopUpgrade = ScriptableObject.CreateInstance<ShopUpgrade>();
+        ScriptableObject.CreateInstance<ShopUpgrade>();
     }
 }

@@ -147,7 +147,6 @@ public class ShieldController : MonoBehaviour {
     public float CheckActiveRatio()
     {
 
-        float ratio = 0;
         int activeCount = 0;
         for (int i = 0; i < shieldOrienation.ShieldList.Count; i++)
         {
@@ -157,7 +156,6 @@ public class ShieldController : MonoBehaviour {
             }
         }
 
-        ratio = (float)activeCount / shieldOrienation.ShieldList.Count;
-        return ratio;
+        return (float)activeCount / shieldOrienation.ShieldList.Count;
     }
 }

@@ -123,8 +123,7 @@ public class SpawnTool : MonoBehaviour
     {
         Vector3 center = Vector3.zero;
         float angle = SelectAngle();
-        Vector3 position = GetCirclePosition(angle, center);
-        return position;
+        return GetCirclePosition(angle, center);
     }
 
     // Gets a random position on the User Defined Circle. 
