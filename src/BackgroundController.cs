@@ -264,9 +264,9 @@ public class BackgroundController : MonoBehaviour
 
             for (int i = 0; i < backgroundHolder.transform.childCount; i++)
             {
-                var _value = (backgroundHolder.gameObject.transform.GetChild(backgroundHolder.transform.childCount - 1)).gameObject.ToString();
+                var lastChildName = (backgroundHolder.gameObject.transform.GetChild(backgroundHolder.transform.childCount - 1)).gameObject.ToString();
                
-                if (pieceDeletion.ToString() != _value)
+                if (pieceDeletion.ToString() != lastChildName)
                 {
                     Debug.Log("Dont Match, Refinding");
                     pieceDeletion = null;

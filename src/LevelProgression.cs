@@ -217,7 +217,7 @@ public class LevelProgression : MonoBehaviour {
                 // repeat a mix or change it.
                 switch (Random.Range(0, 7)) {
                     case 0:
-                        HighSpeicalsMix();
+                        HighSpecialsMix();
                         break;
                     case 1:
                         AllEgyptian();
@@ -258,7 +258,7 @@ public class LevelProgression : MonoBehaviour {
     }
 
     //mix of the speical projectiles like swirly, clear, slowdown
-    private void HighSpeicalsMix() {
+    private void HighSpecialsMix() {
         // Unlike the fixed tables, the random presets use zigzag and jump. Every preset except
         // EgyptianZigZag sets the shield chance to zero.
         projectileManager.StraightChance = 40f;

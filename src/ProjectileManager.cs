@@ -508,7 +508,7 @@ public class ProjectileManager : MonoBehaviour
 
         float kittySum = arcChance + straightChance;
         float shieldSum = kittySum + shieldChance;
-        float straightSum = kittySum + swirlyboiChance;
+        float swirlySum = kittySum + swirlyboiChance;
         float jumpSum = kittySum + jumpChance;
         float egyptianSum = kittySum + egyptianChance;
         float slowdownSum = kittySum + slowdownChance;
@@ -542,7 +542,7 @@ public class ProjectileManager : MonoBehaviour
             Debug.Log("Line 464 called");
             return ProjectileMovement.MoveType.EGYPTIAN;
         }
-        else if (value > kittySum && value <= straightSum)
+        else if (value > kittySum && value <= swirlySum)
         {
             return ProjectileMovement.MoveType.SWIRLYBOI;
         }
@@ -556,7 +556,7 @@ public class ProjectileManager : MonoBehaviour
             Debug.Log("Should be calling Zigzag");
             return ProjectileMovement.MoveType.ZIGZAG;
         }
-        else if (value > kittySum && value <= straightSum)
+        else if (value > kittySum && value <= swirlySum)
         {
             return ProjectileMovement.MoveType.SWIRLYBOI;
         }

@@ -4,7 +4,7 @@ using UnityEngine;
 public class ShieldController : MonoBehaviour {
     public static ShieldController instance;
 
-    ShieldOrientation shieldOrienation;
+    ShieldOrientation shieldOrientation;
 
     // Sprites
     public Sprite brokenShield;
@@ -17,7 +17,7 @@ public class ShieldController : MonoBehaviour {
     private void Awake()
     {
         instance = this;
-        shieldOrienation = GameObject.Find("ShieldManager").GetComponent<ShieldOrientation>();
+        shieldOrientation = GameObject.Find("ShieldManager").GetComponent<ShieldOrientation>();
     }
 
     // Turns on the shield
@@ -120,11 +120,11 @@ public class ShieldController : MonoBehaviour {
 
     public void ResetShields()
     {
-        for (int i = 0; i < shieldOrienation.ShieldList.Count; i++)
+        for (int i = 0; i < shieldOrientation.ShieldList.Count; i++)
         {
-            TurnOffShield(shieldOrienation.ShieldList[i]);
-            if (i == 0 || i == shieldOrienation.ShieldList.Count / 2) {
-                TurnOnShield(shieldOrienation.ShieldList[i]);
+            TurnOffShield(shieldOrientation.ShieldList[i]);
+            if (i == 0 || i == shieldOrientation.ShieldList.Count / 2) {
+                TurnOnShield(shieldOrientation.ShieldList[i]);
             }
         }
     }
@@ -132,9 +132,9 @@ public class ShieldController : MonoBehaviour {
     // Is the boss at full health
     public bool CheckFull()
     {
-        for (int i = 0; i < shieldOrienation.ShieldList.Count; i++)
+        for (int i = 0; i < shieldOrientation.ShieldList.Count; i++)
         {
-            if (!CheckOn(shieldOrienation.ShieldList[i]))
+            if (!CheckOn(shieldOrientation.ShieldList[i]))
             {
                 return false;
             }
@@ -148,14 +148,14 @@ public class ShieldController : MonoBehaviour {
     {
 
         int activeCount = 0;
-        for (int i = 0; i < shieldOrienation.ShieldList.Count; i++)
+        for (int i = 0; i < shieldOrientation.ShieldList.Count; i++)
         {
-            if (CheckOn(shieldOrienation.ShieldList[i]))
+            if (CheckOn(shieldOrientation.ShieldList[i]))
             {
                 activeCount++;
             }
         }
 
-        return (float)activeCount / shieldOrienation.ShieldList.Count;
+        return (float)activeCount / shieldOrientation.ShieldList.Count;
     }
 }

@@ -491,8 +491,8 @@ public class StateManager : MonoBehaviour {
     }
 
     //asks if we can spawn tutorial projectiles
-    public void TutorialSpawning(bool b) {
-        projectileManager.TutorialSpawning(b);
+    public void TutorialSpawning(bool speedArrow) {
+        projectileManager.TutorialSpawning(speedArrow);
     }
 
     //tutorial shop logic

@@ -72,9 +72,9 @@ public class TutorialManager : MonoBehaviour {
         }
     }
 
-    public void Pause(bool b)
+    public void Pause(bool paused)
     {
-        tutorial.SetActive(!b);
+        tutorial.SetActive(!paused);
     }
 
     public void StartTutorial()

@@ -47,7 +47,7 @@ public class UserControls : MonoBehaviour
      */
     void RotateAroundCenter()
     {
-        UpdatePostions(); //updates the vectors that hold the user's touch position
+        UpdatePositions(); //updates the vectors that hold the user's touch position
         if (position != prevPosition)
         {
 
@@ -68,7 +68,7 @@ public class UserControls : MonoBehaviour
     }
 
     //updates the position variables every frame
-    void UpdatePostions()
+    void UpdatePositions()
     {
         
             if (StateManager.instance.currentState != StateManager.GameState.GAME_PAUSE)
