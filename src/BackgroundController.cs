@@ -101,7 +101,7 @@ public class BackgroundController : MonoBehaviour
         // child is active again, which ResetBackgrounds ensures.
         if(isRestarting && backgroundHolder.transform.GetChild(backgroundHolder.transform.childCount - 1).transform.gameObject.activeSelf == true)
         {
-            backgroundHolder.transform.localPosition = new Vector3(834, 4121, 0);
+            backgroundHolder.transform.localPosition = startingPosition;
             isRestarting = false;
         }
     }

@@ -78,7 +78,7 @@ public class ComboManager : MonoBehaviour
     //resets the combo to 0
     public void ClearCombo()
     {
-        comboNumber = 0;
+        comboNumber = START_COMBO;
 
     }
 
