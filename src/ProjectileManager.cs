@@ -36,7 +36,7 @@ public class ProjectileManager : MonoBehaviour
     [SerializeField] public List<GameObject> goodProjectileNum;
     [SerializeField] public List<GameObject> badProjectileNum;
 
-    // Release 2 addition. Projectile prefab options.
+    // Projectile prefab options.
     public GameObject[] projectilePrefabs;
 
     private ComboManager comboManager;

@@ -88,7 +88,7 @@ public class ShieldController : MonoBehaviour {
         shield.GetComponent<Animator>().SetTrigger("Destroy");
     }
 
-    // Builds the shield for the final release
+    // Builds the shield
     public void BuildShield(GameObject shield)
     {
         shield.GetComponent<SpriteRenderer>().sprite = buildShield;

@@ -12,7 +12,7 @@ public class TrailScript : MonoBehaviour
         trailRender.sortingLayerName = "Foreground";
         trailRender.sortingOrder = 1;
 
-        // Release 2 object with no trail render
+        // Object with no trail render
         if (gameObject.tag == "TestExtraLife")
         {
 

@@ -23,7 +23,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job14_PancakeButtonOpensTheMenuAndPausesPlay()
+    public void PancakeButtonOpensTheMenuAndPausesPlay()
     {
         Game.Start(played: true);
         List<string> menu = Game.Do("wait 4", "tap PancakeButton", "wait 1", "show");
@@ -69,7 +69,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job15_PauseRestartResetsTheBackgroundsAndTheBestWave()
+    public void PauseRestartResetsTheBackgroundsAndTheBestWave()
     {
         Game.Play();
         Game.WinWave();
@@ -87,7 +87,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job16_GameOverWindowLeadsToTheShopAndBackToTheMenu()
+    public void GameOverWindowLeadsToTheShopAndBackToTheMenu()
     {
         Game.Play();
         LoseGame();
@@ -128,7 +128,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job17_ShopShowsTheOptionsAndBuysALevel()
+    public void ShopShowsTheOptionsAndBuysALevel()
     {
         List<string> shop = OpenShop(30);
         Assert.Contains("Header: \"Shop\"", shop);
@@ -208,7 +208,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job20_BalanceToolAppliesValidValuesAndHides()
+    public void BalanceToolAppliesValidValuesAndHides()
     {
         Game.Play();
         Text status = Game.Get<Text>("Status");

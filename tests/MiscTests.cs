@@ -8,7 +8,7 @@ using Xunit;
 public class MiscTests
 {
     [Fact]
-    public void Job02_PlayButtonLoadsMainSceneAloneAndTheBarFollowsTheLoad()
+    public void PlayButtonLoadsMainSceneAloneAndTheBarFollowsTheLoad()
     {
         Game.Start();
         Image fill = Game.Get<Image>("LoadingBarFill");
@@ -21,7 +21,7 @@ public class MiscTests
     }
 
     [Fact]
-    public void Job21_ChangePositionGivesPlanetsAndNebulasSpritesAndNewX()
+    public void ChangePositionGivesPlanetsAndNebulasSpritesAndNewX()
     {
         Game.Play();
         Transform space = BackgroundController.instance.backgroundHolder.transform.GetChild(1);
@@ -40,7 +40,7 @@ public class MiscTests
     }
 
     [Fact]
-    public void Job22_SetUpBackupBGsLoadsTheFifteenLayersByName()
+    public void SetUpBackupBGsLoadsTheFifteenLayersByName()
     {
         Game.Play();
         BackgroundController.instance.SetUpBackupBGs();
@@ -51,7 +51,7 @@ public class MiscTests
     }
 
     [Fact]
-    public void Job23_MobileAdsClientInitializesWithTheCurrentActivity()
+    public void MobileAdsClientInitializesWithTheCurrentActivity()
     {
         Game.Play();
         GoogleMobileAds.Android.MobileAdsClient.Instance.Initialize("ca-app-pub-1~2");
@@ -60,7 +60,7 @@ public class MiscTests
     }
 
     [Fact]
-    public void Job24_GlobalControlOutlivesAReloadAndTheSecondCopyGoes()
+    public void GlobalControlOutlivesAReloadAndTheSecondCopyGoes()
     {
         Game.Play();
         GlobalControl kept = GlobalControl.Instance;
@@ -75,7 +75,7 @@ public class MiscTests
     }
 
     [Fact]
-    public void Job25_ShopOptionKindsSetTheirTypeOnCreation()
+    public void ShopOptionKindsSetTheirTypeOnCreation()
     {
         Game.Start(played: true);
         MakeShopHeader.Create();

@@ -13,7 +13,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void Job05_SwipeTurnsTheRingSpinsTheRecordAndRunsTheCharacter()
+    public void SwipeTurnsTheRingSpinsTheRecordAndRunsTheCharacter()
     {
         QuietPlay();
         Animator character = Game.Get<Animator>("Character");
@@ -32,7 +32,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void Job06_HitsBuildDamageAndBlockShieldsOrCostLives()
+    public void HitsBuildDamageAndBlockShieldsOrCostLives()
     {
         QuietPlay();
         ComboManager combo = Game.Get<ComboManager>("GameStateManager");
@@ -75,7 +75,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void Job07_SixGoodInARowFillTheCombo()
+    public void SixGoodInARowFillTheCombo()
     {
         QuietPlay();
         LifeCounter lives = Game.Get<LifeCounter>("GameStateManager");
@@ -89,7 +89,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void Job08_PowerupsThroughAGap()
+    public void PowerupsThroughAGap()
     {
         QuietPlay();
         ComboManager combo = Game.Get<ComboManager>("GameStateManager");
@@ -117,7 +117,7 @@ public class PlayTests
     }
 
     [Fact]
-    public void Job18_ChargeAndShieldUpgradesCountInPlay()
+    public void ChargeAndShieldUpgradesCountInPlay()
     {
         Game.Start(played: true);
         PlayerPrefs.SetFloat("shopUpgradeCharge", 4);

@@ -5,7 +5,7 @@ using Xunit;
 public class SettingsTests
 {
     [Fact]
-    public void Job19_SensitivitySliderSetsHowFarASwipeTurnsTheRing()
+    public void SensitivitySliderSetsHowFarASwipeTurnsTheRing()
     {
         Game.Play();
         float atFour = Game.Swipe(800, 960, 800, 1100);
@@ -26,7 +26,7 @@ public class SettingsTests
     }
 
     [Fact]
-    public void Job19_MuteTogglesTheSoundAndIsRemembered()
+    public void MuteTogglesTheSoundAndIsRemembered()
     {
         Game.Start(played: true);
         Game.Do("wait 4");
@@ -53,7 +53,7 @@ public class SettingsTests
     }
 
     [Fact]
-    public void Job19_DeleteWipesTheSaveAndRestartsIntoTheTutorial()
+    public void DeleteWipesTheSaveAndRestartsIntoTheTutorial()
     {
         Game.Start(played: true);
         PlayerPrefs.SetInt("Credits", 30);

@@ -5,7 +5,7 @@ using Xunit;
 public class StartTests
 {
     [Fact]
-    public void Job1_LoadingGivesWayToMainSceneInTheTutorial()
+    public void LoadingGivesWayToMainSceneInTheTutorial()
     {
         Game.Start();
         Assert.Contains("Scenes: Loading, MainScene (active: Loading)", Game.Do("show"));
@@ -17,7 +17,7 @@ public class StartTests
     }
 
     [Fact]
-    public void Job4_StartButtonWalksTheIntroIntoWaveOne()
+    public void StartButtonWalksTheIntroIntoWaveOne()
     {
         Game.Start(played: true);
         Game.Do("wait 4");

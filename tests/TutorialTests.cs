@@ -23,7 +23,7 @@ public class TutorialTests
     }
 
     [Fact]
-    public void Job03_FirstPlayIsTheTutorial()
+    public void FirstPlayIsTheTutorial()
     {
         Game.Start();
         Game.Do("wait 4", "tap StartButton", "wait 3");

@@ -16,7 +16,7 @@ public class WaveTests
     }
 
     [Fact]
-    public void Job09_AFullRingWinsTheWave()
+    public void AFullRingWinsTheWave()
     {
         Game.Play();
         float holderY = GameObject.Find("Backgrounds").transform.position.y;
@@ -35,7 +35,7 @@ public class WaveTests
     }
 
     [Fact]
-    public void Job11_WinningWaveTwelveRetreats()
+    public void WinningWaveTwelveRetreats()
     {
         Game.Play();
         LevelProgression.instance.CurrentLevel = 11;
@@ -64,7 +64,7 @@ public class WaveTests
 
     // The comment's example: level 7, multiplier 2 and 3 coins add 17.
     [Fact]
-    public void Job12_GameOverGivesCreditsAndResets()
+    public void GameOverGivesCreditsAndResets()
     {
         Game.Start(played: true);
         PlayerPrefs.SetInt("Credits", 5);
@@ -88,7 +88,7 @@ public class WaveTests
     }
 
     [Fact]
-    public void Job13_RewardedVideoGivesALifeAndPlayGoesOn()
+    public void RewardedVideoGivesALifeAndPlayGoesOn()
     {
         Game.Play();
         Lose();
@@ -161,7 +161,7 @@ public class WaveTests
         Assert.True(Game.Logged("Ad: rewarded video shown"));
     }
     [Fact]
-    public void Job10_MusicFollowsTheStages()
+    public void MusicFollowsTheStages()
     {
         Game.Play();
         Assert.Equal("SuburbSong", Game.Music());
