@@ -30,7 +30,7 @@ public class ProjectileMovement : MonoBehaviour
 
     // Controller fields
     private ProjectileManager projectileManager;
-    private ProjectileMovement.MoveType currMovement;
+    private MoveType currMovement;
 
     // Movement fields
     private Vector3 velocity;
@@ -61,7 +61,7 @@ public class ProjectileMovement : MonoBehaviour
     }
 	
     // getter and setters
-    public ProjectileMovement.MoveType Type
+    public MoveType Type
     {
         get
         {
@@ -284,7 +284,7 @@ public class ProjectileMovement : MonoBehaviour
         transform.rotation = Quaternion.AngleAxis(angle + 90, Vector3.forward);
     }
 
-    System.Collections.IEnumerator WaitFunction(float waitTime)
+    IEnumerator WaitFunction(float waitTime)
     {
         print("started waiting");
         yield return new WaitForSeconds(waitTime);

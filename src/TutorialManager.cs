@@ -45,8 +45,7 @@ public class TutorialManager : MonoBehaviour {
     public ProjectileManager projectileManager;
 
     // HasPlayed
-    private int
-        hasPlayed;
+    private int hasPlayed;
 
     // Next button
     private Tutorial next;
